@@ -275,8 +275,8 @@ public class PlayerMovement : MonoBehaviour {
 	}
 
 	private void FindNextMove () {
-		// if currentMovementState is START_FLYING OR currentMovementState is IDLE and still has the time to have the get hit animation, just return
-		if (currentMovementState == MovementState.START_FLYING || (currentMovementState == MovementState.IDLE && Time.time - lastTime_GetHit < timeStayStill_GetHit)) {
+		// if currentMovementState is START_FLYING OR currentMovementState is GET_HIT and still has the time to have the get hit animation, just return
+		if (currentMovementState == MovementState.START_FLYING || (currentMovementState == MovementState.GET_HIT && Time.time - lastTime_GetHit < timeStayStill_GetHit)) {
 			return;
 		}
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FlyAnimation : MonoBehaviour {
+
+	public void Begin () {
+	}
+}

@@ -1,0 +1,9 @@
+public enum MovementState {
+	IDLE,
+	ATTACK,
+	RUN,
+	MOVE_FORWARD,
+	MOVE_BACKWARD,
+	START_FLYING,
+	GET_HIT
+}

@@ -1,0 +1,12 @@
+public enum PlayAudioType {
+	NONE,
+	BATTLE,
+	ARROW,
+	PISTOL,
+	MUSKET,
+	CANNON,
+	CATAPULT,
+	BALLISTA,
+	MAGE,
+	DRAGON
+}

@@ -1,0 +1,12 @@
+public enum SpecialBotType {
+	NONE,
+	CANNON,
+	SHIELD,
+	HORSE,
+	CATAPULT,
+	BALLISTA,
+	DRAGON,
+	MAGE,
+	GIANT,
+	RANGED_HORSEMAN
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpecialBot_Horse : MonoBehaviour {
+
+	public Animator animator;
+}

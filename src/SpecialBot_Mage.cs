@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpecialBot_Mage : MonoBehaviour {
+
+	public ParticleSystem chargeParticle;
+}
