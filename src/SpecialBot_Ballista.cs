@@ -1,7 +1,3 @@
-using UnityEngine;
-
-public class SpecialBot_Ballista : MonoBehaviour {
-
-	public Animator animator;
-	public Collider collider;
+// shoots like the catapult, when its own attack animation releases the bolt
+public class SpecialBot_Ballista : SpecialBot_Catapult {
 }
