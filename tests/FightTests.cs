@@ -117,4 +117,14 @@ public class FightTests {
 		Assert.Equal(MovementState.RUN, bot.currentMovementState);
 		Assert.NotEqual(position, bot.transform.position);
 	}
+
+	[Fact]
+	public void ExampleBattleIsPlayedUntilOneSideHasNoBotLeft () {
+		Program.Main();
+
+		GameController game = GameObject.FindWithTag("GameController").GetComponent<GameController>();
+		Assert.False(game.canPlay);
+		Assert.Equal(0, System.Math.Min(game.GetRemainingBots(true), game.GetRemainingBots(false)));
+		Assert.True(Time.time < 180f);
+	}
 }
