@@ -22,7 +22,7 @@ namespace DG.Tweening {
 	}
 
 	// moves every running tween on, linearly, each frame; a finished tween is dropped
-	public class TweenRunner : MonoBehaviour {
+	internal class TweenRunner : MonoBehaviour {
 		internal readonly List<ScaleZTween> tweens = new List<ScaleZTween>();
 
 		private void Update () {

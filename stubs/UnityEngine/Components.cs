@@ -16,24 +16,20 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 
-		internal virtual Vector3 center => transform.position;
 		internal virtual Vector3 extents => Vector3.zero;
 
 		// the point of the collider's world bounds nearest to the position
 		public Vector3 ClosestPointOnBounds (Vector3 position) {
-			Vector3 min = center - extents, max = center + extents;
+			Vector3 min = transform.position - extents, max = transform.position + extents;
 			return new Vector3(Math.Clamp(position.x, min.x, max.x), Math.Clamp(position.y, min.y, max.y), Math.Clamp(position.z, min.z, max.z));
 		}
 	}
 
 	public class CapsuleCollider : Collider {
-		public Vector3 localCenter;
 		public float radius = 0.5f;
 		public float height = 2f;
 		// the capsule's axis: 0 x, 1 y, 2 z
 		public int direction = 1;
-
-		internal override Vector3 center => transform.position + transform.rotation * localCenter;
 
 		internal override Vector3 extents {
 			get {
@@ -58,8 +54,7 @@ namespace UnityEngine {
 
 	public enum AnimatorCullingMode {
 		AlwaysAnimate,
-		CullUpdateTransforms,
-		CullCompletely
+		CullUpdateTransforms
 	}
 
 	// holds its parameters by hash; a trigger stays set until it is reset

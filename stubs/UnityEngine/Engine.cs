@@ -84,7 +84,7 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					Vector3 gap = a.center - b.center, reach = a.extents + b.extents;
+					Vector3 gap = a.transform.position - b.transform.position, reach = a.extents + b.extents;
 					if (a.gameObject == b.gameObject || Math.Abs(gap.x) > reach.x || Math.Abs(gap.y) > reach.y || Math.Abs(gap.z) > reach.z) {
 						continue;
 					}

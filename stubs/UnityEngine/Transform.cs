@@ -13,7 +13,7 @@ namespace UnityEngine {
 		private Transform parentTransform;
 		private readonly List<Transform> children = new List<Transform>();
 
-		public Transform parent { get => parentTransform; set => SetParent(value); }
+		public Transform parent => parentTransform;
 
 		public Vector3 position {
 			get => parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition;
