@@ -27,7 +27,7 @@ namespace UnityEngine {
 			frame++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (MonoBehaviour behaviour in Live<MonoBehaviour>()) {
+			foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>()) {
 				if (behaviour.enabled && !behaviour.started) {
 					behaviour.started = true;
 					Send(behaviour, "Start");
@@ -36,7 +36,7 @@ namespace UnityEngine {
 			SendAll("FixedUpdate");
 			Collide();
 			SendAll("Update");
-			foreach (MonoBehaviour behaviour in Live<MonoBehaviour>()) {
+			foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>()) {
 				foreach (Coroutine coroutine in behaviour.coroutines.ToArray()) {
 					if (behaviour.coroutines.Contains(coroutine) && coroutine.IsDue && !coroutine.MoveNext()) {
 						behaviour.coroutines.Remove(coroutine);
@@ -62,12 +62,8 @@ namespace UnityEngine {
 			}
 		}
 
-		private static List<T> Live<T> () where T : Component {
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
-		}
-
 		private static void SendAll (string message) {
-			foreach (MonoBehaviour behaviour in Live<MonoBehaviour>()) {
+			foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>()) {
 				if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy) {
 					Send(behaviour, message);
 				}
@@ -79,7 +75,7 @@ namespace UnityEngine {
 		}
 
 		private static void Collide () {
-			List<Collider> colliders = Live<Collider>().Where(c => c.enabled).ToList();
+			List<Collider> colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
