@@ -1016,6 +1016,8 @@ public class PlayerMovement : MonoBehaviour {
 		thisRB.isKinematic = false;
 		hasFlought = false;
 		hasCameraOnHead = false;
+		hasSpecialRotateSpeed = false;
+		rotateSpeed = startRotateSpeed;
 		isDead = false;
 		targetEnemy = null;
 		m_health = health;

@@ -99,9 +99,11 @@ public class SpecialBotTests {
 		PlayerMovement cannon = Scene.Bot("Cannon", true, 0f, 0f, SpecialBotType.CANNON, PlayAudioType.CANNON);
 		cannon.weaponBomb = Scene.Child<WeaponBomb>("Bomb", cannon.transform);
 		PlayerMovement shield = Scene.Bot("Shield", true, 10f, 0f, SpecialBotType.SHIELD);
+		PlayerMovement horse = Scene.Bot("Horse", true, 0f, 36.5f, SpecialBotType.HORSE);
 		Scene.Bot("Red", false, 0f, 40f).stay = true;
 		Scene.Play();
 		Engine.Step(0.02f);
+		horse.AnimationEvent_AttackMelee();
 		Assert.Equal("Shield", shield.specialBot_Shield.shield.name);
 		for (int i = 0; i < shield.specialBot_Shield.maxArrows; i++) {
 			Assert.True(shield.CanPutArrow());
@@ -120,6 +122,8 @@ public class SpecialBotTests {
 		cannon.Begin();
 		shield.ResetEverything();
 		shield.Begin();
+		horse.ResetEverything();
+		horse.Begin();
 
 		Assert.False(cannon.isDead);
 		Assert.True(cannon.GetComponent<Animator>().enabled && cannon.specialBot_Cannon.animator.enabled);
@@ -130,6 +134,8 @@ public class SpecialBotTests {
 		Assert.True(cannon.transform.FindChild("TeamSprite").gameObject.activeSelf);
 		Assert.True(shield.CanPutArrow());
 		Assert.Contains(MovementState.RUN, FightTests.Run(0.5f, cannon));
+		// the slow turn after the horse's charge ended with the battle: it attacks at once
+		Assert.DoesNotContain(MovementState.RUN, FightTests.Run(0.5f, horse));
 		cannon.ReceiveDamage(99f, false);
 		Assert.False(cannon.isDead);
 	}
