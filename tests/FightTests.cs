@@ -37,7 +37,7 @@ public class FightTests {
 
 	[Fact]
 	public void CloseEnemyIsBackedOffFromThenAttackedButAtOnceOutOfBounds () {
-		GameController game = Scene.Build();
+		Scene.Build();
 		PlayerMovement bot = Scene.Bot("Blue", true, 0f, 0f);
 		PlayerMovement enemy = Scene.Bot("Red", false, 0f, 1f);
 		enemy.stay = true;
@@ -45,7 +45,7 @@ public class FightTests {
 
 		Assert.Equal(new[] { MovementState.MOVE_BACKWARD, MovementState.ATTACK }, Run(0.3f, bot).GetRange(0, 2));
 
-		game = Scene.Build();
+		Scene.Build();
 		bot = Scene.Bot("Blue", true, 0f, 60f);
 		Scene.Bot("Red", false, 0f, 61f).stay = true;
 		Scene.Play();
